@@ -680,20 +680,20 @@ public class Menu : MonoBehaviour
 					starY = Screen.height * 0.49f;
 				}
 							
-				var rect5 = new Rect (starX, starY, Screen.width, Screen.height);
+				var rectStars = new Rect (starX, starY, Screen.width, Screen.height);
 				// Star slots are zero-based while level numbers start at 1. In chapter 2 the first
 				// row, third column is 2 + 0*4 + 16 = slot 18, which belongs to level 19.
 				int ls3 = level3 + level3row * 4 + lvlstart;
 			// This needs progressCollectables to hold at least lvlstart+16 entries. With no save
 			// file the list is empty and this indexing throws.
 			if (progressCollectables[ls3] == 1) {
-				GUI.DrawTexture (rect5, level_stars[0]);
+				GUI.DrawTexture (rectStars, level_stars[0]);
 			}
 			 else if (progressCollectables[ls3] == 2) {
-					GUI.DrawTexture (rect5, level_stars[1]);
+					GUI.DrawTexture (rectStars, level_stars[1]);
 			}
 			else if (progressCollectables[ls3] == 3) {
-					GUI.DrawTexture (rect5, level_stars[2]);
+					GUI.DrawTexture (rectStars, level_stars[2]);
 			}
 			 else {
 			}
