@@ -51,7 +51,7 @@ public class Character : MonoBehaviour {
 		}
 		GameObject.Find ("Border").layer = 15;
 		page2.GetComponent<Renderer>().enabled = true;
-		Invoke ("Restart", 0.6f);
+		Invoke ("RestartLevel", 0.6f);
 	} 
 	// Update is called once per frame
 	void Update () {

@@ -32,6 +32,8 @@ public class GameGUI : MonoBehaviour {
 	}
 	public void TurnOff()
 	{
+		complete = false;
+		collectables = 0;
 		page1.GetComponent<Renderer>().enabled = false;
 		GameObject.Find("Character").GetComponent<Character>().inMenus = false;
 		if(GameObject.Find("Character").GetComponent<Character>().Clone == true)

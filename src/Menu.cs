@@ -684,8 +684,10 @@ public class Menu : MonoBehaviour
 				// Star slots are zero-based while level numbers start at 1. In chapter 2 the first
 				// row, third column is 2 + 0*4 + 16 = slot 18, which belongs to level 19.
 				int ls3 = level3 + level3row * 4 + lvlstart;
-			// This needs progressCollectables to hold at least lvlstart+16 entries. With no save
-			// file the list is empty and this indexing throws.
+			// With no save file the list is empty and no stars are drawn.
+			if (ls3 >= progressCollectables.Count) {
+				continue;
+			}
 			if (progressCollectables[ls3] == 1) {
 				GUI.DrawTexture (rectStars, level_stars[0]);
 			}

@@ -185,8 +185,6 @@ public class Tiles : MonoBehaviour
 		{
 			Vector2 position = new Vector2(transform.position.x,transform.position.z);
 			Vector2 playerPos = new Vector2(player.transform.position.x,player.transform.position.z);
-			// Without an active clone this stays at the origin, so a button or teleport at world
-			// x=0, z=0 would count as touched by the clone.
 			Vector2 clonePos = new Vector2(0,0);
 			if (player.GetComponent<Character>().Clone)
 			{
@@ -218,7 +216,7 @@ public class Tiles : MonoBehaviour
 					}
 				}
 			} 
-			else if (Vector2.Distance(position, clonePos) < 0.09f) 
+			else if (player.GetComponent<Character>().Clone && Vector2.Distance(position, clonePos) < 0.09f) 
 			{
 				if (!swapped)
 				{
@@ -283,7 +281,7 @@ public class Tiles : MonoBehaviour
 					}
 				}
 			} 
-			else if (Vector2.Distance(position, clonePos) < 0.09f) 
+			else if (player.GetComponent<Character>().Clone && Vector2.Distance(position, clonePos) < 0.09f) 
 			{
 				if (!ported)
 				{

@@ -107,6 +107,11 @@ public class Tutorials : MonoBehaviour {
 			}
 			
 		}
+		DrawHint();
+	}
+	void DrawHint()
+	{
+		GUI.skin = skin;
 		// Hint text sits in the lower middle of the screen over a full-screen backdrop.
 		Rect pos = new Rect(Screen.width * 0.2f, Screen.height * 0.58f, Screen.width * 0.55f, Screen.height * 0.3f);
 		Rect fullscreen = new Rect(0,0,Screen.width, Screen.height);
@@ -117,7 +122,6 @@ public class Tutorials : MonoBehaviour {
 	}
 	void CameraTutorial()
 	{
-		// Unlike MovementTutorial, this only sets currenttxt and draws nothing itself.
 		if(linepos == 1)
 		{
 			currenttxt = "Hey, I can’t see the exit!";
@@ -137,6 +141,7 @@ public class Tutorials : MonoBehaviour {
 				GameObject.Find("Clone").GetComponent<CloneCharacter>().inMenus = false;
 			}
 		}
+		DrawHint();
 	}
 	void ButtonTutorial()
 	{
@@ -163,6 +168,7 @@ public class Tutorials : MonoBehaviour {
 				GameObject.Find("Clone").GetComponent<CloneCharacter>().inMenus = false;
 			}
 		}
+		DrawHint();
 	}
 	void TeleportTutorial()
 	{
