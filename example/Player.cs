@@ -155,8 +155,7 @@ public static class Player
 			Console.WriteLine("{0}: {1}{2} {3} at ({4:0}, {5:0})", r.name, m.name, m.mainTexture == null ? "" : " showing " + m.mainTexture.name,
 				m.color, s.x, Screen.height - s.y);
 		}
-		Character hero = UnityEngine.Object.FindObjectsOfType<Character>().Length > 0 ? GameObject.Find("Character").GetComponent<Character>() : null;
-		if (hero != null)
+		foreach (Character hero in UnityEngine.Object.FindObjectsOfType<Character>())
 		{
 			Console.WriteLine("hero on tile {0}, route {1}{2}", TileUnder(hero.transform.position), Names(hero.route), hero.stuck ? ", stuck" : "");
 			GameObject clone = GameObject.Find("Clone");
