@@ -80,7 +80,7 @@ namespace UnityEngine
 	{
 		public string tag = "Untagged";
 		public int layer;
-		public bool activeSelf = true;
+		public bool activeSelf { get; internal set; } = true;
 		internal bool awake;
 		internal List<Component> components = new List<Component>();
 

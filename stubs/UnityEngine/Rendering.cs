@@ -63,7 +63,7 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 5;
 		/// <summary>The view starts this far above the camera (a negative near plane).</summary>
-		public float nearClipPlane = -100;
+		const float nearClipPlane = -100;
 
 		public static Camera main
 		{
