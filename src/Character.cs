@@ -151,6 +151,7 @@ public class Character : MonoBehaviour {
 				{
 					Camera.main.transform.position = transform.position;
 					resetTimer = 0;
+					began = false;
 				} else {
 					// A second tap coming 0.5 s or more after the touch began leaves pan mode
 					// without recentring the camera.
@@ -280,6 +281,7 @@ public class Character : MonoBehaviour {
 		Camera.main.GetComponent<CameraToCharacter> ().target = GameObject.Find ("Clone");
 		Camera.main.GetComponent<CameraToCharacter> ().timer = 0.1f;
 		inMenus = true;
+		began = false;
 		GameObject.Find ("Clone").GetComponent<CloneCharacter> ().inMenus = true;
 		Invoke ("SwapDelay", 0.2f);
 	}
@@ -392,9 +394,9 @@ public class Character : MonoBehaviour {
 			{
 			if (Clone == true)
 			{
-				// Tile type 4 never counts as stuck. With a clone, the loss plays only once both
-				// figures are stuck.
-				if(currentTile.GetComponent<Tiles>().Tiletype != 4 && !stuck)
+				// Tile type 4 never counts as stuck. With a clone, the loss plays once both
+				// figures are stuck, whichever is stuck first.
+				if(currentTile.GetComponent<Tiles>().Tiletype != 4 && !this.gameObject.GetComponent<CharacterAnimation>().lost)
 				{
 					if(GameObject.Find("Clone").GetComponent<CloneCharacter>().stuck == true)
 					{
@@ -427,12 +429,13 @@ public class Character : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Stops both figures in place and marks them stuck before the grid is destroyed. The level
-	/// reloads 0.2 s later, after the destruction has run.
+	/// Stops both figures in place, marks them stuck and holds the hero before the grid is
+	/// destroyed. The level reloads 0.2 s later, after the destruction has run.
 	/// </summary>
 	public void RestartLevel()
 	{
 		stuck = true;
+		inMenus = true;
 		Stop (currentTile);
 		this.GetComponent<CharacterAnimation> ().lost = false;
 		if (Clone == true) {

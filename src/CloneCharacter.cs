@@ -128,6 +128,7 @@ public class CloneCharacter : MonoBehaviour
 				{
 					Camera.main.transform.position = transform.position;
 					resetTimer = 0;
+					began = false;
 				} else {
 					began = false;
 					resetTimer = 0;
@@ -243,6 +244,7 @@ public class CloneCharacter : MonoBehaviour
 		Camera.main.GetComponent<CameraToCharacter> ().target = GameObject.Find ("Character");
 		Camera.main.GetComponent<CameraToCharacter> ().timer = 0.1f;
 		inMenus = true;
+		began = false;
 		GameObject.Find ("Character").GetComponent<Character> ().inMenus = true;
 		Invoke ("SwapDelay", 0.2f);
 	}

@@ -161,6 +161,9 @@ public class GameTests : Play
 		Assert.Equal(1, Camera.main.orthographicSize);
 		Do("pinch -1000");
 		Assert.Equal(10, Camera.main.orthographicSize);
+		Do("drag on 2 3", "doubletap 640 600", "wait 2");
+		Assert.Equal("3", TileUnder("Character"));
+		Assert.DoesNotContain("script error", Printed);
 	}
 
 	[Fact]
@@ -178,18 +181,26 @@ public class GameTests : Play
 		Do("drag on 0 1 2 3", "wait 3");
 		Assert.True(Gui.complete);
 		Assert.Equal(3, Gui.collectables);
+		Assert.DoesNotContain("script error", Printed);
 	}
 
-	[Fact]
-	public void Clone_BothStuckIsALoss()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void Clone_BothStuckIsALossInEitherOrder(bool heroFirst)
 	{
 		Level(6);
 		Design(5, 1, grid => { grid.allTiles[0].GetComponent<Tiles>().Starter(); grid.allTiles[2].GetComponent<Tiles>().Fade(); grid.allTiles[4].GetComponent<Tiles>().CloneStarter(); });
+		if (heroFirst)
+			Do("drag on 0 1", "wait 2.5");
 		Do("tap on Clone", "wait 0.5", "drag on 4 3", "wait 2");
 		Assert.True(Find("Clone").GetComponent<CloneCharacter>().stuck);
-		Assert.DoesNotContain("sound Lose", Printed);
-		Do("tap on Character", "wait 0.5", "drag on 0 1", "wait 2.5");
-		Assert.Contains("sound Lose", Printed);
+		if (!heroFirst)
+		{
+			Assert.DoesNotContain("sound Lose", Printed);
+			Do("tap on Character", "wait 0.5", "drag on 0 1", "wait 2.5");
+		}
+		Assert.Single(Printed.Split('\n'), line => line.EndsWith("sound Lose"));
 		Assert.True(Find("Clone").GetComponent<CloneAnimation>().lost);
 	}
 
