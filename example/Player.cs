@@ -9,13 +9,13 @@ using UnityEngine;
 /// </summary>
 public static class Player
 {
-	/// <summary>Starts the player afresh on the Menu scene, with progress kept in dataFolder.</summary>
+	/// <summary>Starts the player afresh on the Menu scene, with progress and settings kept in dataFolder.</summary>
 	public static void Launch(string dataFolder)
 	{
-		Engine.Reset();
-		Scenes.Register();
 		Application.persistentDataPath = dataFolder;
 		System.IO.Directory.CreateDirectory(dataFolder);
+		Engine.Reset();
+		Scenes.Register();
 		Engine.LoadScene("Menu", false);
 	}
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start: runs the game from the Menu scene, one typed command a line, until the game quits
-/// or the input ends. "--data FOLDER" picks where Progress.xml is kept.
+/// or the input ends. "--data FOLDER" picks where Progress.xml and PlayerPrefs.txt are kept.
 /// </summary>
 public static class Program
 {

@@ -28,13 +28,20 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void Toggles_StoreTheSettingsDrawTheOverlaysAndDriveTheMusic()
+	public void Toggles_StoreTheSettingsForTheNextLaunchDrawTheOverlaysAndDriveTheMusic()
 	{
 		Do("wait 2", "tap 640 360", "wait 3", "tap 243 461", "tap 448 587", "wait 0.1");
 		Assert.Equal(1, PlayerPrefs.GetInt("SFX"));
 		Assert.Equal(1, Find("Sound").GetComponent<SoundEvents>().BGM);
 		Assert.True(Drawn("Sound Effects On") && Drawn("Music On"));
 		Assert.Contains("music Menu Music plays", Printed);
+		Assert.DoesNotContain("sound Open", Printed);
+		Player.Launch(data);
+		Do("wait 2");
+		Assert.True(Find("Sound").GetComponent<AudioSource>().isPlaying);
+		Do("tap 640 360", "wait 3");
+		Assert.Contains("sound Open", Printed);
+		Assert.True(Drawn("Sound Effects On") && Drawn("Music On"));
 		Do("tap 243 461", "tap 448 587", "wait 0.1");
 		Assert.Equal(0, PlayerPrefs.GetInt("SFX"));
 		Assert.False(Drawn("Sound Effects On") || Drawn("Music On"));

@@ -26,12 +26,35 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Console.WriteLine("[{0:0.00}s] open {1}", Time.time, url); }
 	}
 
-	/// <summary>Settings kept in memory; a missing key reads 0.</summary>
+	/// <summary>
+	/// Settings kept as "key=value" lines in PlayerPrefs.txt in persistentDataPath: read at launch,
+	/// written when a value is set. A missing key reads 0.
+	/// </summary>
 	public static class PlayerPrefs
 	{
-		internal static Dictionary<string, int> prefs = new Dictionary<string, int>();
+		static readonly Dictionary<string, int> prefs = new Dictionary<string, int>();
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 		public static int GetInt(string key) { return prefs.ContainsKey(key) ? prefs[key] : 0; }
-		public static void SetInt(string key, int value) { prefs[key] = value; }
+		public static void SetInt(string key, int value)
+		{
+			prefs[key] = value;
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, int> p in prefs)
+				lines.Add(p.Key + "=" + p.Value);
+			File.WriteAllLines(FilePath, lines);
+		}
+
+		internal static void Read()
+		{
+			prefs.Clear();
+			if (!File.Exists(FilePath))
+				return;
+			foreach (string line in File.ReadAllLines(FilePath))
+			{
+				int split = line.LastIndexOf('=');
+				prefs[line.Substring(0, split)] = int.Parse(line.Substring(split + 1));
+			}
+		}
 	}
 
 	/// <summary>Reads a local path or file:// address; a missing file gives empty text.</summary>

@@ -27,14 +27,17 @@ namespace UnityEngine
 			public float due;
 		}
 
-		/// <summary>Forgets every object, setting and pending call, as a fresh start of the player.</summary>
+		/// <summary>
+		/// Forgets every object and pending call and reads the settings kept in persistentDataPath,
+		/// as a fresh start of the player.
+		/// </summary>
 		public static void Reset()
 		{
 			foreach (GameObject g in objects.ToArray())
 				Object.Destroy(g);
 			invokes.Clear();
 			coroutines.Clear();
-			PlayerPrefs.prefs.Clear();
+			PlayerPrefs.Read();
 			Random.rng = new System.Random(1);
 			Time.time = 0;
 			QuitRequested = false;
