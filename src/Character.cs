@@ -67,9 +67,9 @@ public class Character : MonoBehaviour {
 		}
 
 		// With a clone present, the hero standing on a fading tile counts as a loss for both
-		// figures.
+		// figures, played once.
 		if (Clone == true) {
-			if (currentTile.GetComponent<Tiles>().fading) {
+			if (currentTile.GetComponent<Tiles>().fading && !this.gameObject.GetComponent<CharacterAnimation>().lost) {
 				GameObject.Find("Clone").GetComponent<CloneAnimation>().Lose();
 				this.gameObject.GetComponent<CharacterAnimation>().Lose();
 				this.gameObject.GetComponent<SoundEvents>().PlayLose();
@@ -241,6 +241,7 @@ public class Character : MonoBehaviour {
 					}
 				} else {
 					began = false;
+					resetTimer = 0;
 				}
 			}
 		}

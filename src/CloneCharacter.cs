@@ -206,6 +206,7 @@ public class CloneCharacter : MonoBehaviour
 				}
 			}else {
 				began = false;
+				resetTimer = 0;
 			}
 		}
 		

@@ -153,6 +153,8 @@ public class GameTests : Play
 		Vector3 before = Camera.main.transform.position;
 		Do("pan 200 0");
 		Assert.Equal(before + new Vector3(-4, 0, 4), Camera.main.transform.position);
+		for (int i = 0; i < 8; i++)
+			Do("tap 100 100");
 		Do("doubletap 640 360");
 		Assert.Equal(Find("Character").transform.position, Camera.main.transform.position);
 		Do("pinch 40");
@@ -202,6 +204,16 @@ public class GameTests : Play
 		}
 		Assert.Single(Printed.Split('\n'), line => line.EndsWith("sound Lose"));
 		Assert.True(Find("Clone").GetComponent<CloneAnimation>().lost);
+	}
+
+	[Fact]
+	public void Clone_FadingTheTileUnderTheStuckHeroIsALossPlayedOnce()
+	{
+		Level(6);
+		Design(5, 1, grid => { grid.allTiles[0].GetComponent<Tiles>().Starter(); grid.allTiles[1].GetComponent<Tiles>().ButtonTarget(1); grid.allTiles[2].GetComponent<Tiles>().Fade(); grid.allTiles[3].GetComponent<Tiles>().Button(1); grid.allTiles[4].GetComponent<Tiles>().CloneStarter(); });
+		Do("drag on 0 1", "wait 2.5", "tap on Clone", "wait 0.5", "drag on 4 3", "wait 3");
+		Assert.True(Tile(1).fading);
+		Assert.Single(Printed.Split('\n'), line => line.EndsWith("sound Lose"));
 	}
 
 	[Theory]
