@@ -12,12 +12,19 @@ public class BookAnimations : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// While the page flip plays, every animation state runs at half speed.
+		// While the page flip plays, every animation state runs at half speed, and at full speed after.
 		if(GetComponent<Animation>().IsPlaying("Page Flip"))
 		{
 			foreach(AnimationState state in GetComponent<Animation>())
 			{
 				state.speed = 0.5f;
+			}
+		}
+		else
+		{
+			foreach(AnimationState state in GetComponent<Animation>())
+			{
+				state.speed = 1f;
 			}
 		}
 	}

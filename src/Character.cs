@@ -160,6 +160,8 @@ public class Character : MonoBehaviour {
 				}
 			} 
 			else if (StartAni == true) {
+				began = false;
+				resetTimer = 0;
 				return;
 			} else {
 				if ( Input.GetTouch(0).phase != TouchPhase.Ended)

@@ -43,7 +43,7 @@ public class Collectables : MonoBehaviour {
 			}
 			// Only looks up "Clone" while the character reports a clone, since Find would give
 			// null otherwise.
-			if(player.GetComponent<Character>().Clone == true)
+			else if(player.GetComponent<Character>().Clone == true)
 			{
 				GameObject clone;
 				clone = GameObject.Find("Clone");

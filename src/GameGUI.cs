@@ -108,7 +108,7 @@ public class GameGUI : MonoBehaviour {
 			GameObject.Find("Character").GetComponent<Character>().inMenus = true;
 			if(GameObject.Find("Character").GetComponent<Character>().Clone == true)
 			{
-				GameObject.Find("Clone").GetComponent<CloneCharacter>().inMenus = false;
+				GameObject.Find("Clone").GetComponent<CloneCharacter>().inMenus = true;
 			}
 			page2.GetComponent<Renderer>().material = loadingScreens[Random.Range(0,6)];
 			GameObject.Find("Border").layer = 15;

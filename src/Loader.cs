@@ -134,7 +134,7 @@ public class Loader : MonoBehaviour {
 				layout.Add(7);
 			}
 			// Tile values 2 to 9 are written as they are; any other value is saved as 1.
-			if(g.GetComponent<Tiles>().saveValue == 2)
+			else if(g.GetComponent<Tiles>().saveValue == 2)
 			{
 				layout.Add(2);
 			}

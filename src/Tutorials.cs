@@ -177,15 +177,15 @@ public class Tutorials : MonoBehaviour {
 
 			
 		}
-		else if(linepos == 1)
+		else if(linepos == 2)
 		{
 
 		}
-		else if(linepos == 1)
+		else if(linepos == 3)
 		{
 
 		}
-		else if(linepos == 1)
+		else if(linepos == 4)
 		{
 			linepos = 1;
 			tutorialNumber = 0;
@@ -202,15 +202,15 @@ public class Tutorials : MonoBehaviour {
 		{
 
 		}
-		else if(linepos == 1)
+		else if(linepos == 2)
 		{
 
 		}
-		else if(linepos == 1)
+		else if(linepos == 3)
 		{
 
 		}
-		else if(linepos == 1)
+		else if(linepos == 4)
 		{
 			linepos = 1;
 			tutorialNumber = 0;

@@ -34,6 +34,15 @@ public class GameTests : Play
 	}
 
 	[Fact]
+	public void StartAnimation_ATapWhileItPlaysIsIgnoredWithoutError()
+	{
+		Levels();
+		Do("tap 1101 194", "wait 1", "tap 640 360", "wait 3", "drag on 0 1", "wait 1");
+		Assert.DoesNotContain("script error", Printed);
+		Assert.Equal("1", TileUnder("Character"));
+	}
+
+	[Fact]
 	public void Route_TilesLeftBehindCrackOrCollapse()
 	{
 		Level(1);
@@ -94,6 +103,15 @@ public class GameTests : Play
 	}
 
 	[Fact]
+	public void Collectables_ReachedByTheHeroAndTheCloneInOneFrameCountOnce()
+	{
+		Level(6);
+		Design(7, 3, grid => { grid.allTiles[7].GetComponent<Tiles>().Starter(); grid.allTiles[10].GetComponent<Tiles>().Collectable(); grid.allTiles[11].GetComponent<Tiles>().CloneStarter(); });
+		Do("drag on 7 8 9 10 3", "wait 0.8", "tap on Clone", "wait 0.2", "drag on 11 10 17", "wait 3");
+		Assert.Equal(1, Gui.collectables);
+	}
+
+	[Fact]
 	public void Finish_ShowsTheStarsSavesProgressAndNextLevelIsPlayable()
 	{
 		Level(1);
@@ -144,6 +162,14 @@ public class GameTests : Play
 	}
 
 	[Fact]
+	public void CornerRestart_HoldsTheCloneInControlToo()
+	{
+		Level(5);
+		Do("tap on Clone", "wait 0.5", "tap 1244 36", "drag on 8 9", "wait 3");
+		Assert.DoesNotContain("sound Collectable", Printed);
+	}
+
+	[Fact]
 	public void Camera_FollowsPansRecentresAndZoomsWithinOneToTen()
 	{
 		Level(6);
@@ -172,7 +198,7 @@ public class GameTests : Play
 	public void Clone_TakesControlPressesTheButtonAndHandsBack()
 	{
 		Level(5);
-		Do("tap on Clone", "wait 0.5");
+		Do("tap on Clone", "wait 0.5", "doubletap 100 100", "wait 0.5");
 		Assert.True(Hero.CloneActive);
 		Do("drag on 8 9 10 11", "wait 3");
 		Assert.Equal("11", TileUnder("Clone"));

@@ -60,6 +60,17 @@ public class RuleTests : Play
 	}
 
 	[Fact]
+	public void Save_WritesACollapsedTileOnceAsSeven()
+	{
+		Do("drag on 0 1 2", "wait 2");
+		Application.streamingAssetsPath = data;
+		Loader.Save();
+		List<int> tiles = SaveLevel.Load(Path.Combine(data, Loader.LevelName + ".xml")).Tiles;
+		Assert.Equal(2 + Loader.sizeX * Loader.sizeY, tiles.Count);
+		Assert.Equal(7, tiles[2 + Grid.allTiles.FindIndex(t => t == null)]);
+	}
+
+	[Fact]
 	public void AdjoiningTile_IsOneStepAlongXOrZ()
 	{
 		Design(3, 3, grid => At(grid, 0).Starter());
