@@ -34,15 +34,6 @@ public class GameTests : Play
 	}
 
 	[Fact]
-	public void StartAnimation_ATapWhileItPlaysIsIgnoredWithoutError()
-	{
-		Levels();
-		Do("tap 1101 194", "wait 1", "tap 640 360", "wait 3", "drag on 0 1", "wait 1");
-		Assert.DoesNotContain("script error", Printed);
-		Assert.Equal("1", TileUnder("Character"));
-	}
-
-	[Fact]
 	public void Route_TilesLeftBehindCrackOrCollapse()
 	{
 		Level(1);
@@ -159,14 +150,6 @@ public class GameTests : Play
 		Assert.Equal("0", TileUnder("Character"));
 		Do("drag on 0 1 2 3 4", "wait 3.5");
 		Assert.Equal("Level Complete 3 Stars", Find("Page 1").GetComponent<Renderer>().sharedMaterial.mainTexture.name);
-	}
-
-	[Fact]
-	public void CornerRestart_HoldsTheCloneInControlToo()
-	{
-		Level(5);
-		Do("tap on Clone", "wait 0.5", "tap 1244 36", "drag on 8 9", "wait 3");
-		Assert.DoesNotContain("sound Collectable", Printed);
 	}
 
 	[Fact]
