@@ -295,34 +295,34 @@ public class Character : MonoBehaviour {
 		GameObject.Find ("Clone").GetComponent<CloneCharacter> ().inMenus = false;
 	}
 	
-	public void Teleport(GameObject detination, GameObject original)
+	public void Teleport(GameObject destination, GameObject original)
 	{
 		// The port just arrived through is stored as oneWayPort, which stops an immediate bounce
 		// straight back.
-		if(detination != oneWayPort)
+		if(destination != oneWayPort)
 		{
 			if(Clone == true)
 			{
-				if(detination != GameObject.Find("Clone").GetComponent<CloneCharacter>().currentTile)
+				if(destination != GameObject.Find("Clone").GetComponent<CloneCharacter>().currentTile)
 				{
 					// Places the figure 0.5 above the destination tile and drops any planned
 					// route.
-					transform.position = new Vector3(detination.transform.position.x, detination.transform.position.y + 0.5f, detination.transform.position.z);
+					transform.position = new Vector3(destination.transform.position.x, destination.transform.position.y + 0.5f, destination.transform.position.z);
 					route.Clear();
 					GameObject.Find ("Character").GetComponent<SoundEvents> ().PlayTeleport ();
-					target = detination;
+					target = destination;
 					oneWayPort = original;
-					currentTile = detination;
+					currentTile = destination;
 				}
 			}
 			else
 			{
-				transform.position = new Vector3(detination.transform.position.x, detination.transform.position.y + 0.5f, detination.transform.position.z);
+				transform.position = new Vector3(destination.transform.position.x, destination.transform.position.y + 0.5f, destination.transform.position.z);
 				route.Clear();
 				GameObject.Find ("Character").GetComponent<SoundEvents> ().PlayTeleport ();
-				target = detination;
+				target = destination;
 				oneWayPort = original;
-				currentTile = detination;
+				currentTile = destination;
 			}
 		}
 		
@@ -359,12 +359,12 @@ public class Character : MonoBehaviour {
 				if (routePos < route.Count) {
 					target = route [routePos];
 
-						Vector2 separation = new Vector2 (transform.position.x, transform.position.z);
+						Vector2 currentPos = new Vector2 (transform.position.x, transform.position.z);
 						Vector2 locationPos = new Vector2 (route [routePos].transform.position.x, route [routePos].transform.position.z);
 						// On reaching within 0.1 of the next tile, the tile left behind collapses
 						// and is dropped from the route head. routePos stays the same index while
 						// the list shifts.
-						if (Vector2.Distance (locationPos, separation) <0.1f) {
+						if (Vector2.Distance (locationPos, currentPos) <0.1f) {
 								if (route [0] == null) {
 										route [0] = GameObject.FindWithTag ("Start");
 								}

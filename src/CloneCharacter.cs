@@ -284,9 +284,9 @@ public class CloneCharacter : MonoBehaviour
 		
 		if (routePos < route.Count) {
 			target = route [routePos];
-			Vector2 separation = new Vector2 (transform.position.x, transform.position.z);
+			Vector2 currentPos = new Vector2 (transform.position.x, transform.position.z);
 			Vector2 locationPos = new Vector2 (route [routePos].transform.position.x, route [routePos].transform.position.z);
-			if (Vector2.Distance (locationPos, separation) <0.1f) {
+			if (Vector2.Distance (locationPos, currentPos) <0.1f) {
 				// A destroyed route head is replaced with the current tile rather than a start
 				// tile.
 				if (route [0] == null) {
@@ -315,31 +315,31 @@ public class CloneCharacter : MonoBehaviour
 			lastPosition = transform.position;
 		}
 
-	public void Teleport(GameObject detination, GameObject original)
+	public void Teleport(GameObject destination, GameObject original)
 	{
-		if(detination != oneWayPort)
+		if(destination != oneWayPort)
 		{
 			if(Clone == true)
 			{
-				if(detination != GameObject.Find("Character").GetComponent<Character>().currentTile)
+				if(destination != GameObject.Find("Character").GetComponent<Character>().currentTile)
 				{
-					transform.position = new Vector3(detination.transform.position.x, detination.transform.position.y + 0.5f, detination.transform.position.z);
+					transform.position = new Vector3(destination.transform.position.x, destination.transform.position.y + 0.5f, destination.transform.position.z);
 					route.Clear();
 					GameObject.Find ("Character").GetComponent<SoundEvents> ().PlayTeleport ();
-					target = detination;
+					target = destination;
 					oneWayPort = original;
-					currentTile = detination;
+					currentTile = destination;
 				}
 			}
 			else
 			{
-				transform.position = new Vector3(detination.transform.position.x, detination.transform.position.y + 0.5f, detination.transform.position.z);
+				transform.position = new Vector3(destination.transform.position.x, destination.transform.position.y + 0.5f, destination.transform.position.z);
 				route.Clear();
 				GameObject.Find ("Character").GetComponent<SoundEvents> ().PlayTeleport ();
 				
-				target = detination;
+				target = destination;
 				oneWayPort = original;
-				currentTile = detination;
+				currentTile = destination;
 			}
 		}
 		

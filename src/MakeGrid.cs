@@ -30,7 +30,7 @@ public class MakeGrid : MonoBehaviour {
 			{
 			case 1: t.Single(); break;
 			case 2: t.TwoHits(); break;
-			case 3: t.Infintie(); break;
+			case 3: t.Infinite(); break;
 			case 4: t.Starter(); break;
 			case 5: t.Finish(); break;
 			case 7: t.CloneStarter(); break;

@@ -15,8 +15,8 @@ public class SaveLevel
 	private List <int> buttonsvalues;
 	private List <int> targets;
 	private List <int> targetsvalues;
-	private List <int> telepoet;
-	private List <int> telepoetvalues;
+	private List <int> teleport;
+	private List <int> teleportvalues;
 	private List <int> faded;
 	/// <summary>
 	/// XmlSerializer only handles public read/write properties, which is why each list is exposed
@@ -54,13 +54,13 @@ public class SaveLevel
 	}
 	public List <int> Teleport
 	{
-		get{return telepoet;}
-		set{ telepoet = value;}
+		get{return teleport;}
+		set{ teleport = value;}
 	}
 	public List <int> Teleportvalues
 	{
-		get{return telepoetvalues;}
-		set{ telepoetvalues = value;}
+		get{return teleportvalues;}
+		set{ teleportvalues = value;}
 	}
 	public List <int> Faded
 	{

@@ -434,7 +434,7 @@ public class Tiles : MonoBehaviour
 		saveValue = 2;
 	}
 
-	public void Infintie()
+	public void Infinite()
 	{
 		Tiletype = 0;
 		GetComponentInChildren<SkinnedMeshRenderer> ().material = infinite;

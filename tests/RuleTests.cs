@@ -15,7 +15,7 @@ public class RuleTests : Play
 	{
 		Application.streamingAssetsPath = data;
 		Design(3, 2, grid => {
-			At(grid, 0).Starter(); At(grid, 1).TwoHits(); At(grid, 2).Infintie(); At(grid, 5).Finish();
+			At(grid, 0).Starter(); At(grid, 1).TwoHits(); At(grid, 2).Infinite(); At(grid, 5).Finish();
 			At(grid, 3).Collectable(); At(grid, 4).Fade();
 			Loader.Buttons.Add(2);
 			Loader.ButtonValues.Add(1);
@@ -94,7 +94,7 @@ public class RuleTests : Play
 	[Fact]
 	public void TwoHitTile_CracksOnTheFirstPassAndGoesOnTheSecond()
 	{
-		Design(2, 2, grid => { At(grid, 0).Starter(); At(grid, 1).TwoHits(); At(grid, 2).Infintie(); At(grid, 3).Infintie(); });
+		Design(2, 2, grid => { At(grid, 0).Starter(); At(grid, 1).TwoHits(); At(grid, 2).Infinite(); At(grid, 3).Infinite(); });
 		Do("drag on 0 1 3", "wait 2");
 		Assert.Equal(1, Tile(1).hits);
 		Assert.StartsWith("Cracked", Material("1"));
