@@ -140,8 +140,7 @@ public class GameGUI : MonoBehaviour {
 			} 
 			else 
 			{
-				SaveProgress currentprog = new SaveProgress();
-				currentprog = SaveProgress.LoadFromText(www.text);
+				SaveProgress currentprog = SaveProgress.LoadFromText(www.text);
 				progressLevels = currentprog.Levels;
 				progressCollectables = currentprog.Collectables;
 			}

@@ -58,15 +58,15 @@ public class Loader : MonoBehaviour {
 		fadedTiles.Clear();
 		pickups.Clear();
 		this.gameObject.GetComponent<MakeGrid>().DestroyAll();
-		List<int> nnn = new List<int>();
-		nnn.Add(sizeX);
-		nnn.Add(sizeY);
-		int F = sizeY * sizeX;
-		for (int y = 0; y < F; y++)
+		List<int> emptyLayout = new List<int>();
+		emptyLayout.Add(sizeX);
+		emptyLayout.Add(sizeY);
+		int tileCount = sizeY * sizeX;
+		for (int y = 0; y < tileCount; y++)
 		{
-			nnn.Add(1);
+			emptyLayout.Add(1);
 		}
-		this.gameObject.GetComponent<MakeGrid>().GenerateGrid(nnn);
+		this.gameObject.GetComponent<MakeGrid>().GenerateGrid(emptyLayout);
 		
 	}
 	public void Load()
@@ -90,8 +90,7 @@ public class Loader : MonoBehaviour {
 		// and cannot be opened as a plain file.
 		WWW www = new WWW(Application.streamingAssetsPath + "/" + LevelName + ".xml");
 		yield return www; 
-		SaveLevel level = new SaveLevel();
-		level = SaveLevel.LoadFromText(www.text);
+		SaveLevel level = SaveLevel.LoadFromText(www.text);
 		layout = level.Tiles;
 		// The grid must exist before buttons, targets, collectables, faded tiles and the player
 		// are placed on it.

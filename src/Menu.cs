@@ -725,8 +725,7 @@ public class Menu : MonoBehaviour
 		}
 		else
 		{
-			SaveProgress currentprog = new SaveProgress ();	// load saved progress for Stars + levels collected
-			currentprog = SaveProgress.LoadFromText (www.text);
+			SaveProgress currentprog = SaveProgress.LoadFromText (www.text);	// load saved progress for Stars + levels collected
 			progressLevels = currentprog.Levels;
 			progressCollectables = currentprog.Collectables;
 			// Every 16 entries form one chapter's level slots. Index 0-15 counts for chapter 1,
