@@ -18,8 +18,8 @@ public class CharacterAnimation : MonoBehaviour {
 		if (Playing == true) {
 			if (GetComponent<Animation>().IsPlaying("Start_new") || GetComponent<Animation>().IsPlaying("Lose") || GetComponent<Animation>().IsPlaying("Win"))
 			{ 
-									foreach (AnimationState temp in GetComponent<Animation> ()) {
-											temp.speed = 0.75f; 
+									foreach (AnimationState state in GetComponent<Animation> ()) {
+											state.speed = 0.75f; 
 									}
 									return;
 							}

@@ -656,45 +656,45 @@ public class Menu : MonoBehaviour
 		}
 		// The 4x4 star overlays are full-screen textures shifted by per-column and per-row
 		// offsets. Each texture is positioned by its offset, not by the button rectangles above.
-		for (int level3row = 0; level3row < 4; level3row++) { // Level select star layout
-			for (int level3 = 0; level3 < 4; level3++) {
+		for (int row = 0; row < 4; row++) { // Level select star layout
+			for (int column = 0; column < 4; column++) {
 				float starX = 0;
 				float starY = 0;
-				if (level3 == 0) {
+				if (column == 0) {
 					starX = 0.0f - Screen.width * 0.002f;
-				} else if (level3 == 1) {
+				} else if (column == 1) {
 					starX = Screen.width * 0.2305f;
-				} else if (level3 == 2) {
+				} else if (column == 2) {
 					starX = Screen.width * 0.476f;
-				} else if (level3 == 3) {
+				} else if (column == 3) {
 					starX = Screen.width * 0.715f;
 				}
 
-				if (level3row == 0) {
+				if (row == 0) {
 					starY = 0.0f - Screen.height * 0.0005f;
-				} else if (level3row == 1) {
+				} else if (row == 1) {
 					starY = Screen.height * 0.162f;
-				} else if (level3row == 2) {
+				} else if (row == 2) {
 					starY = Screen.height * 0.3225f;
-				} else if (level3row == 3) {
+				} else if (row == 3) {
 					starY = Screen.height * 0.49f;
 				}
 							
 				var rectStars = new Rect (starX, starY, Screen.width, Screen.height);
 				// Star slots are zero-based while level numbers start at 1. In chapter 2 the first
 				// row, third column is 2 + 0*4 + 16 = slot 18, which belongs to level 19.
-				int ls3 = level3 + level3row * 4 + lvlstart;
+				int slot = column + row * 4 + lvlstart;
 			// With no save file the list is empty and no stars are drawn.
-			if (ls3 >= progressCollectables.Count) {
+			if (slot >= progressCollectables.Count) {
 				continue;
 			}
-			if (progressCollectables[ls3] == 1) {
+			if (progressCollectables[slot] == 1) {
 				GUI.DrawTexture (rectStars, level_stars[0]);
 			}
-			 else if (progressCollectables[ls3] == 2) {
+			 else if (progressCollectables[slot] == 2) {
 					GUI.DrawTexture (rectStars, level_stars[1]);
 			}
-			else if (progressCollectables[ls3] == 3) {
+			else if (progressCollectables[slot] == 3) {
 					GUI.DrawTexture (rectStars, level_stars[2]);
 			}
 			 else {
